@@ -144,8 +144,11 @@ public class AdController : MonoBehaviour
 
     public void OnRewardedAdComplete(string adProvider, string currencyName, string currencyValue)
     {
-        // The reward is only logged; no coins are granted here.
+        // Grants coinsForRewardedAd coins; the SDK's currency value is only logged.
         print(debugPrefix + "Reward for watching ad: " + currencyValue);
+        ScoreHandler scoreHandler = FindObjectOfType<ScoreHandler>();
+        scoreHandler.SpecialScore += coinsForRewardedAd;
+        PlayerPrefs.SetInt("SpecialScore", scoreHandler.SpecialScore);
         
     }
 

@@ -232,9 +232,9 @@ public class GameEventsManager : MonoBehaviour {
 		
 		Vector3 playerPos = gameControls.transform.position;
 		playerPos.y = playerStartPos.y;
-		// The player is placed relative to the platform of the last jump, so the next round begins
-		// there. For example, platform z 40 and start z -2 give 38.
-		playerPos.z = gameControls.nextPlatform.transform.position.z + playerStartPos.z;
+		// The player is placed relative to the current platform, just reset, so the next round
+		// begins there, with or without a jump. For example, platform z 40 and start z -2 give 38.
+		playerPos.z = gameControls.currentPlatform.transform.position.z + playerStartPos.z;
 		gameControls.transform.position = playerPos;
 		
 		Vector3 ballPos = ballTransform.localPosition;

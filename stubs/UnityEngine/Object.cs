@@ -35,7 +35,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0 && (field.IsPublic || type.Namespace == "UnityEngine"))
+                    if (!field.IsDefined(typeof(NonSerializedAttribute)) && (field.IsPublic || type.Namespace == "UnityEngine"))
                     {
                         object value = field.GetValue(from);
                         field.SetValue(to, value != null && copies.TryGetValue(value, out object copy) ? copy : value);
