@@ -39,6 +39,8 @@ while ((line = Console.ReadLine()) != null)
                 continue;
             case "tap":
                 Scene.Tap(words.Length == 3 ? new Vector3(Number(1), Number(2), 0) : Scene.Centre);
+                // One more frame, so that the texts show what the release did.
+                Engine.Frame();
                 break;
             case "drag":
                 Scene.Drag(Number(1));

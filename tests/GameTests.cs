@@ -193,4 +193,93 @@ public class GameTests : IDisposable
         Assert.Equal(1, scene.events.ActiveMenu);
         Assert.True(scene.scores.Score > 0);
     }
+
+    [Fact]
+    public void TheShopSellsBallsAndPutsThemInUse()
+    {
+        PlayerPrefs.SetInt("SpecialScore", 25);
+        PlayerPrefs.Save();
+        Scene scene = Start();
+        MeshRenderer sphere = scene.controls.Sphere.GetComponent<MeshRenderer>();
+        scene.events.ShopMenuActivate();
+        Scene.Wait(0.5f);
+        ShopItem[] items = scene.shop.GetComponentsInChildren<ShopItem>().OrderBy(item => item.itemId).ToArray();
+        void TapOn(int id) => Scene.Tap(scene.shopCamera.WorldToScreenPoint(items[id].transform.position));
+
+        TapOn(2);
+        Assert.Equal(5, scene.scores.SpecialScore);
+        Assert.True(items[2].AlreadyBought);
+        Assert.Equal("ball 2", sphere.material.mainTexture.name);
+        Assert.Equal(2, PlayerPrefs.GetInt("UsingBall"));
+        Assert.Equal("0,2,", PlayerPrefs.GetString("Balls_Unlocked"));
+
+        TapOn(3);
+        Assert.Equal(5, scene.scores.SpecialScore);
+        Assert.False(items[3].AlreadyBought);
+        Assert.Equal("ball 2", sphere.material.mainTexture.name);
+
+        TapOn(0);
+        Assert.Equal("ball 0", sphere.material.mainTexture.name);
+        Assert.Equal(0, PlayerPrefs.GetInt("UsingBall"));
+
+        scene.events.ShopMenuDeactivate();
+        Scene.Wait(1);
+        Assert.Equal(0, scene.events.ActiveMenu);
+    }
+
+    [Fact]
+    public void SettingsOpenSetTheVolumeAndClose()
+    {
+        Scene scene = Start();
+
+        scene.events.SettingsMenuActivate();
+        Scene.Wait(0.5f);
+        Assert.Equal(4, scene.events.ActiveMenu);
+        scene.volume.value = 0.25f;
+        Engine.Frame();
+        Assert.Equal(0.25f, AudioListener.volume);
+
+        scene.events.SettingsMenuDeactivate();
+        Scene.Wait(1);
+        Assert.Equal(0, scene.events.ActiveMenu);
+    }
+
+    [Fact]
+    public void RateAndShareOpenTheStoreOnlyOutsideARound()
+    {
+        Scene scene = Start();
+        string store = scene.spawner.StoreGameURL;
+
+        scene.events.RateGame();
+        scene.events.ShareGame();
+        scene.events.OpenFacebookFanPage();
+        scene.events.OpenTwitterFanPage();
+        Assert.Contains("Opening " + store + "\n", output.ToString());
+        Assert.Contains("Opening https://www.facebook.com/sharer/sharer.php?u=" + store, output.ToString());
+        Assert.Contains("Opening " + scene.spawner.FacebookUrl, output.ToString());
+        Assert.Contains("Opening " + scene.spawner.TwitterURL, output.ToString());
+
+        StartRound(scene);
+        output.GetStringBuilder().Clear();
+        scene.events.RateGame();
+        scene.events.ShareGame();
+        Assert.DoesNotContain("Opening", output.ToString());
+    }
+
+    [Fact]
+    public void TheRewardedAdGrantsCoinsAndTheNoAdsPurchaseLasts()
+    {
+        Scene scene = Start();
+        AdController.instance.ShowRewardedAd();
+        Assert.Equal(100, scene.scores.SpecialScore);
+        Engine.Pause();
+        Assert.Equal(100, Start().scores.SpecialScore);
+
+        // What the app store would call after a paid no-ads purchase.
+        AdController.instance.DisableAd();
+        scene = Start();
+        StartRound(scene);
+        Die(scene);
+        Assert.DoesNotContain("showing a Video ad", output.ToString());
+    }
 }
