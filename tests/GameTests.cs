@@ -35,33 +35,34 @@ public class GameTests : IDisposable
         return scene;
     }
 
+    /// <summary>Runs frames until the condition holds, for ten seconds at most.</summary>
+    static void RunUntil(Func<bool> condition)
+    {
+        for (int frame = 0; frame < 600 && !condition(); frame++)
+        {
+            Engine.Frame();
+        }
+    }
+
     /// <summary>Taps to play and waits until the player has risen and the ball rolls.</summary>
     static void StartRound(Scene scene)
     {
         Scene.Tap(Scene.Centre);
-        while (scene.controls.transform.eulerAngles.x > 0)
-        {
-            Engine.Frame();
-        }
+        RunUntil(() => scene.controls.transform.eulerAngles.x == 0);
     }
 
     /// <summary>Waits until the ball, on the ground, nears the end of its platform, then taps.</summary>
     static void Jump(Scene scene)
     {
         PlatformAI platform = scene.controls.currentPlatform;
-        while (!scene.controls.Ball_Ground || scene.controls.Sphere.position.z < platform.transform.position.z + platform.BoundZ / 2 - 0.35f)
-        {
-            Engine.Frame();
-        }
+        RunUntil(() => scene.controls.Ball_Ground && scene.controls.Sphere.position.z >= platform.transform.position.z + platform.BoundZ / 2 - 0.35f);
         Scene.Tap(Scene.Centre);
     }
 
+    /// <summary>Waits until the round has ended and the screen shows it.</summary>
     static void Die(Scene scene)
     {
-        while (scene.events.ActiveMenu == 1)
-        {
-            Engine.Frame();
-        }
+        RunUntil(() => scene.events.ActiveMenu != 1);
         Engine.Frame();
     }
 
@@ -93,6 +94,7 @@ public class GameTests : IDisposable
         Scene.Wait(0.5f);
 
         Assert.Equal(1, scene.events.ActiveMenu);
+        Assert.Equal(0, scene.controls.transform.eulerAngles.x);
         Assert.Equal(1, PlayerPrefs.GetInt("GamesPlayed"));
         Assert.Equal("0", scene.events.gameplay_Score.text);
         Assert.True(scene.controls.rotatingBallEffect.enabled);
@@ -130,10 +132,7 @@ public class GameTests : IDisposable
         Jump(scene);
         PlatformAI platform = scene.controls.currentPlatform;
         Assert.Contains(GameObject.FindGameObjectsWithTag("SpecialPoint"), coin => coin.transform.parent == platform.transform);
-        while (scene.controls.Sphere.position.z < platform.transform.position.z + 0.5f)
-        {
-            Engine.Frame();
-        }
+        RunUntil(() => scene.controls.Sphere.position.z >= platform.transform.position.z + 0.5f);
 
         Assert.Equal(1, scene.scores.SpecialScore);
         Assert.Equal(2, scene.scores.Score);

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -103,7 +102,8 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError(e.GetType().Name + ": " + e.Message);
+                Exception error = (e as TargetInvocationException)?.InnerException ?? e;
+                Debug.LogError(error.GetType().Name + ": " + error.Message);
             }
         }
 
@@ -143,17 +143,7 @@ namespace UnityEngine
             }
             if (method != null)
             {
-                Call(() =>
-                {
-                    try
-                    {
-                        method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : arguments);
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                    }
-                });
+                Call(() => method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : arguments));
             }
         }
     }
