@@ -36,7 +36,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public Material()
         {
