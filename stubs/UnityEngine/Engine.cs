@@ -107,24 +107,22 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-        }
+        static List<MonoBehaviour> Behaviours() => GameObject.ActiveComponents<MonoBehaviour>().ToList();
 
         static List<MonoBehaviour> Running() => Behaviours().Where(b => b.enabled).ToList();
 
         // OnTriggerEnter goes to both objects when a pair that holds a trigger starts to overlap.
         static void Triggers()
         {
-            List<Collider> colliders = GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().ToList();
+            List<Collider> colliders = GameObject.ActiveComponents<Collider>().ToList();
+            List<Bounds> boxes = colliders.Select(c => c.bounds).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && a.bounds.Intersects(b.bounds) && now.Add((a, b)) && !touching.Contains((a, b)))
+                    if ((a.isTrigger || b.isTrigger) && boxes[i].Intersects(boxes[j]) && now.Add((a, b)) && !touching.Contains((a, b)))
                     {
                         foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, "OnTriggerEnter", b);
                         foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, "OnTriggerEnter", a);

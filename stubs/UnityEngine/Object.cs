@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component
         {
-            return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return GameObject.ActiveComponents<T>().FirstOrDefault();
         }
     }
 
@@ -130,6 +130,9 @@ namespace UnityEngine
         {
             return activeInHierarchy ? components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray() : new T[0];
         }
+
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static IEnumerable<T> ActiveComponents<T>() => scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -108,7 +108,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit { distance = float.PositiveInfinity };
-            foreach (Collider collider in GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>())
+            foreach (Collider collider in GameObject.ActiveComponents<Collider>())
             {
                 if (collider.bounds.IntersectRay(ray, out float distance) && distance < hitInfo.distance)
                 {
