@@ -71,7 +71,7 @@ public class Scene
         sphere.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "ball" };
         sphere.AddComponent<Collider>().isTrigger = true;
         SpecialPoint collector = sphere.AddComponent<SpecialPoint>();
-        controls.platformSpawawner = spawner;
+        controls.platformSpawner = spawner;
         controls.gameEventsManager = events;
         controls.ball = ball.transform;
         controls.Sphere = sphere.transform;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GameControls : MonoBehaviour {
 
-	public PlatformSpawner platformSpawawner;
+	public PlatformSpawner platformSpawner;
 	public GameEventsManager gameEventsManager;
 	public static ScoreHandler scoreHandler;
 
@@ -36,11 +36,11 @@ public class GameControls : MonoBehaviour {
 
 	void Awake () {
 		// Obtengo la primera plataforma de la lista de Plataformas
-		currentPlatform = platformSpawawner.AllPlatforms[0]; 
+		currentPlatform = platformSpawner.AllPlatforms[0]; 
 		scoreHandler = gameEventsManager.scoreHandler;
 		// The first platform is read from the inspector-assigned spawner. After that, the
 		// manager's spawner is used.
-		platformSpawawner = gameEventsManager.platformSpawner;
+		platformSpawner = gameEventsManager.platformSpawner;
 		
 	}
 
@@ -214,14 +214,14 @@ public class GameControls : MonoBehaviour {
 
 		
 		// Busco el indice de la plataforma actual
-		for(int i = 0; i < platformSpawawner.AllPlatforms.Length; i++){
-			if(platformSpawawner.AllPlatforms[i] == currentPlatform){
+		for(int i = 0; i < platformSpawner.AllPlatforms.Length; i++){
+			if(platformSpawner.AllPlatforms[i] == currentPlatform){
 				currentIndex = i;
 			}
 		}
 
 		// Guardo la Plataforma siguiente
-		nextPlatform = platformSpawawner.AllPlatforms[currentIndex + 1];
+		nextPlatform = platformSpawner.AllPlatforms[currentIndex + 1];
 		
 		int QuadrantNext = nextPlatform.QuadrantValue;
 
@@ -252,7 +252,7 @@ public class GameControls : MonoBehaviour {
 	public void RespawnFromCurrent(){
 
 
-		platformSpawawner.RespawnAll(currentPlatform);
+		platformSpawner.RespawnAll(currentPlatform);
 
 		currentIndex = 0;
 
