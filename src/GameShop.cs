@@ -144,8 +144,7 @@ public class GameShop : MonoBehaviour
     {
         // Starts at column 1 because the original firstPlatform already fills column 0 of row 0.
         int x = 1;
-        int z = numberOfPlatforms/2;
-        int holdtimer = 0;
+        int row = 0;
 
         // Slot 0 is the template itself; clones fill slots 1..n-1.
         shopItems[0] = firstPlatform.GetComponentInChildren<ShopItem>();
@@ -157,8 +156,8 @@ public class GameShop : MonoBehaviour
             platformGO.transform.parent = transform;
             Vector3 newPos = platformGO.transform.position;
             newPos.x = newPos.x + (offsetx * x);
-            newPos.y = newPos.y - (holdtimer * vary);
-            newPos.z = newPos.z - (holdtimer * varz);
+            newPos.y = newPos.y - (row * vary);
+            newPos.z = newPos.z - (row * varz);
             platformGO.transform.position = newPos;
             x++;
 
@@ -168,7 +167,7 @@ public class GameShop : MonoBehaviour
             if (x == columns)
             {
                 x = 0;
-                holdtimer++;
+                row++;
             }
             
             // The camera stop is taken from the clone made at i = n-6, so the last rows stay
