@@ -174,8 +174,7 @@ public class GameControls : MonoBehaviour {
 		
 	}
 
-	private void Jump(Vector3 ball_Position){
-		Vector3 ballPosition = ball_Position;
+	private void Jump(Vector3 ballPosition){
 		
 		// Speed is the remaining distance times 10 plus 3, which eases the ball out. For example,
 		// from -3.65 up to -2.25 it starts at 17 units per second.
@@ -188,8 +187,7 @@ public class GameControls : MonoBehaviour {
 		}
 	}
 	
-	private void Fall(Vector3 ball_Position){
-		Vector3 ballPosition = ball_Position;
+	private void Fall(Vector3 ballPosition){
 		
 		// This mirrors the rise: from -2.25 down to -3.65 the fall starts at 17 units per second.
 		float v =  10 * (ballPosition.y  - Ball_DownPosition) + 3;

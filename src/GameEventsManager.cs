@@ -98,10 +98,9 @@ public class GameEventsManager : MonoBehaviour {
 
 		// ---- TOUCH CONTROLS -----
 		foreach (Touch touch in Input.touches) {
-			int fingerId = touch.fingerId;
 			// A tap only starts a game from the main menu, on its first frame, and not over a UI
 			// element.
-			if (ActiveMenu == 0 && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(fingerId) && touch.phase == TouchPhase.Began) {
+			if (ActiveMenu == 0 && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(touch.fingerId) && touch.phase == TouchPhase.Began) {
 				// StartGame sets ActiveMenu to 1, so other touches in the same frame fail the
 				// check and only one game starts.
 				StartGame();
@@ -273,9 +272,7 @@ public class GameEventsManager : MonoBehaviour {
 	public void RateGame() {
 		// Rating and sharing are only offered from the main menu or the retry screen.
 		if (ActiveMenu == 0 || ActiveMenu == 2) {
-			string STORE_GAME_URL = platformSpawner.StoreGameURL;
-
-			Application.OpenURL(STORE_GAME_URL);
+			Application.OpenURL(platformSpawner.StoreGameURL);
 
 		}
 	}

@@ -208,9 +208,8 @@ public class GameShop : MonoBehaviour
             shopItems[id].AlreadyBought_Function();
         }
 
-        int usingBallID = scoreHandler.CurrentUsingBallID;
         // Reapplies the saved skin to the player and menu balls on startup.
-        shopItems[usingBallID].ActivateShopItem();
+        shopItems[scoreHandler.CurrentUsingBallID].ActivateShopItem();
     }
 
 }

@@ -20,9 +20,8 @@ public class SpawnFromAboveEffect : MonoBehaviour {
 	void Start () {
 	
 		if(SpawnPosition == 1){
-			float currentWidthScreen = Screen.width;
 			// Horizontal mode moves the object one screen width to the left.
-			maxValue = -currentWidthScreen;
+			maxValue = -Screen.width;
 		}
 		basePositionY = transform.position.y;
 		basePositionX = transform.position.x;

@@ -9,8 +9,7 @@ public class SpecialPoint : MonoBehaviour
     private void OnTriggerEnter(Collider obj)
     {
         soundManager.Point_Sound();
-        Vector3 pos = obj.transform.position;
-        specialPoint_FX.TriggerSpecialEffect(pos);
+        specialPoint_FX.TriggerSpecialEffect(obj.transform.position);
         
         // Destroys the collider that entered, yet obj.transform is read again two lines down after
         // the call.

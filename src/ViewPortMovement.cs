@@ -13,8 +13,7 @@ public class ViewPortMovement : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float parentValueX = parentReference.position.x; 
 		// Only the viewport x follows the parent x plus offset. The rest of the rect is kept.
-		camera.rect = new Rect( parentValueX + offset ,  camera.rect.y , camera.rect.width , camera.rect.height  );
+		camera.rect = new Rect( parentReference.position.x + offset ,  camera.rect.y , camera.rect.width , camera.rect.height  );
 	}
 }
